@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Ef_PlayEf : MonoBehaviour {
+
+    public GameObject[] EffectPrefabs;
+
+    public void PlayEffect()
+    {
+        foreach (var EfPrefabs in EffectPrefabs)
+        {
+            GameObject Ef_Item = Instantiate(EfPrefabs);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MusicManager : MonoBehaviour {
+
+    private void Start()
+    {
+    }
+
+    void Update () {
+    }
+}
