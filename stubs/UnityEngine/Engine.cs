@@ -35,14 +35,17 @@ namespace UnityEngine
                 SceneManager.next = -1;
                 SceneManager.scenes[SceneManager.current]();
             }
-            MonoBehaviour[] fresh = Scripts().Where(s => s.state == 0).ToArray();
+            MonoBehaviour[] fresh = Scripts().Where(s => !s.started).ToArray();
             foreach (MonoBehaviour script in fresh)
-                Call(script, "Awake", null, 1);
+                Call(script, "Awake", null);
             foreach (MonoBehaviour script in fresh)
-                Call(script, "Start", null, 2);
+            {
+                script.started = true;
+                Call(script, "Start", null);
+            }
             Trigger();
             foreach (MonoBehaviour script in Scripts())
-                if (script.state == 2)
+                if (script.started)
                     Call(script, "Update", null);
             foreach (var r in routines.ToArray())
                 if (r.owner.gameObject.destroyed)
@@ -100,13 +103,11 @@ namespace UnityEngine
                 routines.Add((owner, routine, routine.Current is WaitForSeconds wait ? time + wait.seconds : time));
         }
 
-        internal static void Call(Component component, string methodName, object value, int state = 0)
+        internal static void Call(Component component, string methodName, object value)
         {
             var key = (component.GetType(), methodName);
             if (!methods.TryGetValue(key, out MethodInfo method))
                 methods[key] = method = key.Item1.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (state > 0)
-                component.state = state;
             method?.Invoke(component, method.GetParameters().Length == 0 ? null : new[] { value });
         }
     }

@@ -30,7 +30,7 @@ namespace UnityEngine
             {
                 var clone = (Component)component.MemberwiseClone();
                 clone.gameObject = copy;
-                clone.state = 0;
+                clone.started = false;
                 copy.components.Add(clone);
             }
             foreach (Transform child in original.transform.children)
@@ -84,7 +84,7 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        internal int state;
+        internal bool started;
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public string tag { get { return gameObject.tag; } }
