@@ -67,12 +67,12 @@ namespace UnityEngine
 
         static MonoBehaviour[] Scripts()
         {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
+            return Objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
         }
 
         static void Trigger()
         {
-            BoxCollider2D[] boxes = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<BoxCollider2D>()).ToArray();
+            BoxCollider2D[] boxes = Objects.SelectMany(o => o.components.OfType<BoxCollider2D>()).ToArray();
             Vector3[] at = boxes.Select(b => b.transform.position).ToArray();
             var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
             for (int i = 0; i < boxes.Length; i++)
