@@ -37,7 +37,7 @@ public class PlayerCtrl : MonoBehaviour
 
     public int[] ShootMoney = new int[5] { 10, 100,300, 500, 1000};
     public int BgIndex;                 //背景图片下标
-    string[] LvNmae = { "学徒", " 渔夫","水手" ,"大副", "船长", "维京人", "两栖怪鱼", "北海巨妖", "海妖塞壬", "涅柔斯", "深海阎王", "波塞冬" };
+    string[] LvName = { "学徒", " 渔夫","水手" ,"大副", "船长", "维京人", "两栖怪鱼", "北海巨妖", "海妖塞壬", "涅柔斯", "深海阎王", "波塞冬" };
     public int PaoLv = 0;               //炮台等级
     public int Lv = 1;                  //玩家等级
 	public int PlayerGold = 1000;       //玩家金币
@@ -108,9 +108,9 @@ public class PlayerCtrl : MonoBehaviour
         LvText.text = Lv.ToString();
         //玩家称号更新
         if (Lv / 10 < 11)
-            LvNameText.text = LvNmae[Lv / 10];
+            LvNameText.text = LvName[Lv / 10];
         else
-            LvNameText.text = LvNmae[11];
+            LvNameText.text = LvName[11];
         //小倒计时
         SmallTimeCountText.text = (int)SmallTime / 10 + " " + (int)SmallTime % 10;
         //大倒计时
