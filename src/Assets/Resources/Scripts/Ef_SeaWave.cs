@@ -2,14 +2,14 @@ using UnityEngine;
 
 public class Ef_SeaWave : MonoBehaviour {
 
-    Vector3 temp;
+    Vector3 TargetPos;
 
     private void Start()
     {
-        temp = -transform.position;
+        TargetPos = -transform.position;
     }
     void Update()
     {
-        transform.position = Vector3.MoveTowards(transform.position, temp, 10 * Time.deltaTime);
+        transform.position = Vector3.MoveTowards(transform.position, TargetPos, 10 * Time.deltaTime);
     }
 }

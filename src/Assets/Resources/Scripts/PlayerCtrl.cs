@@ -128,7 +128,7 @@ public class PlayerCtrl : MonoBehaviour
     void PaoFire()
     {
         //默认最初炮的子弹种类
-        GameObject[] temp = BulletType1;
+        GameObject[] BulletType = BulletType1;
 
         if (Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject())
         {
@@ -138,19 +138,19 @@ public class PlayerCtrl : MonoBehaviour
                 switch (PaoLv)
                 {
                     case 0:
-                        temp = BulletType1;
+                        BulletType = BulletType1;
                         break;
                     case 1:
-                        temp = BulletType2;
+                        BulletType = BulletType2;
                         break;
                     case 2:
-                        temp = BulletType3;
+                        BulletType = BulletType3;
                         break;
                     case 3:
-                        temp = BulletType4;
+                        BulletType = BulletType4;
                         break;
                     case 4:
-                        temp = BulletType5;
+                        BulletType = BulletType5;
                         break;                   
                 }
                 //根据玩家当前等级选择当前等级的渔网子弹
@@ -164,7 +164,7 @@ public class PlayerCtrl : MonoBehaviour
                 Bullet_Ef.transform.position = PlayerPao[PaoLv].transform.position;
                 Bullet_Ef.transform.rotation = PlayerPao[PaoLv].transform.rotation;
                 //创建子弹预制体
-                GameObject Bullet = Instantiate(temp[i]);
+                GameObject Bullet = Instantiate(BulletType[i]);
                 //设置父对象
                 Bullet.transform.SetParent(PlayerBulletGroup, false);
                 //设置子弹的位置、角度
