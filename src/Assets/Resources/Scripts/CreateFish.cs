@@ -87,8 +87,7 @@ public class CreateFish : MonoBehaviour {
             CFish.transform.localPosition = CreatePositions[CreatePosIndex].localPosition;
             CFish.transform.localRotation = CreatePositions[CreatePosIndex].localRotation;
             //排序
-            SpriteRenderer temp = CFish.GetComponent<SpriteRenderer>();
-            temp.sortingOrder += i;
+            CFish.GetComponent<SpriteRenderer>().sortingOrder += i;
             // 设置鱼的移动速度
             CFish.AddComponent<Ef_ObjectMove>().Speed = Speed;
             CFish.AddComponent<Ef_ObjectTrun>().Speed = AngSpeed;

@@ -8,7 +8,7 @@ public class Ef_PlayEf : MonoBehaviour {
     {
         foreach (var EfPrefabs in EffectPrefabs)
         {
-            GameObject Ef_Item = Instantiate(EfPrefabs);
+            Instantiate(EfPrefabs);
         }
     }
 }

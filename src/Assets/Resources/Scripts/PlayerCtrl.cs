@@ -116,7 +116,7 @@ public class PlayerCtrl : MonoBehaviour
         //大倒计时
         BigTimeCountText.text = (int)BigTime + "S";
         //经验条更新
-        ExpSlider.value = (float)PlayerExp / (float)(1000 + 200 * Lv);
+        ExpSlider.value = (float)PlayerExp / (1000 + 200 * Lv);
     }
     /// <summary>
     /// 玩家攻击逻辑，鼠标左键触发
