@@ -42,8 +42,8 @@ public class PlayerCtrl : MonoBehaviour
     public int Lv = 1;                  //玩家等级
 	public int PlayerGold = 1000;       //玩家金币
     public int PlayerExp = 0;           //经验
-    public float BigTime = 240f;        //大倒计时4分钟
-    public float SmallTime = 60f;       //小倒计时1分钟
+    public float BigTime = BigCountDown; //大倒计时4分钟
+    public float SmallTime = SmallCountDown; //小倒计时1分钟
     public const int BigCountDown = 240;//倒计时常量
     public const int SmallCountDown = 60;
     public Color GoldColor;             //没有金币时的颜色
@@ -81,7 +81,7 @@ public class PlayerCtrl : MonoBehaviour
         if (SmallTime <= 0)
         {
             PlayerGold += 200;
-            SmallTime = 60;
+            SmallTime = SmallCountDown;
         }
         //切换到领取奖励的UI
         if (BigTime <= 0&&!BigTimeCountButton.gameObject.activeSelf)
@@ -221,7 +221,7 @@ public class PlayerCtrl : MonoBehaviour
         Instantiate(Gold_Ef);
         BigTimeCountButton.gameObject.SetActive(false);
         BigTimeCountText.gameObject.SetActive(true);
-        BigTime = 240;
+        BigTime = BigCountDown;
     }
     /// <summary>
     /// 滚轮切换炮台等级
