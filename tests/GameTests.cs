@@ -8,8 +8,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// A test a job of the game, played through the example's scenes and commands, then the rules that the jobs rest on.
-public class JobTests
+// A test for each thing the game does, played through the example's scenes and commands, then the rules they rest on.
+public class GameTests
 {
     static string Run(params string[] lines) { return string.Concat(lines.Select(Program.Run)); }
     static GameObject Find(string name) { return GameObject.Find(name); }
